@@ -1,0 +1,66 @@
+using Social_Frenzy.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+
+namespace Social_Frenzy.Controllers
+{
+    public class PostController : Controller
+    {
+     MyDatabaseEntities entity = new MyDatabaseEntities();
+
+
+     public ActionResult AddPost(Post post)
+     {
+         if ((string)Session["flag"] == "one")
+         {
+             string postphoto = Session["photo"] as string;
+           
+
+             post.Photo = postphoto;
+            
+
+         }
+         int sessionId = (int)Session["id"];
+       
+        post.UserId = sessionId;
+        post.CurrentDate = DateTime.Now;
+        post.Likes = 0;
+        post.Status = 0;
+        entity.Posts.Add(post);
+        entity.SaveChanges();
+        Session["flag"] = "zero";
+        if (post.FriendId != null)
+        {
+            return RedirectToAction("Friend_Profile", "Friend", new { id = post.FriendId });
+            
+        }
+        else
+        {
+
+            if (post.PostType == "Home")
+            {
+                return RedirectToAction("Home", "Home");
+            }
+            else
+            {
+                return RedirectToAction("Profile", "Home");
+            }
+        }
+     }
+        public List<Post> GetPhotos()
+        {
+            var sessionId = (int)Session["id"];
+            var Lst = entity.Posts.Where(x => x.Photo != null && x.UserId== sessionId).ToList();
+            return Lst;
+        
+        }
+       
+        
+
+
+
+    }
+}
