@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="Social_Frenzy.MvcApplication" Language="C#" %>
