@@ -112,7 +112,7 @@ namespace Social_Frenzy.Controllers
                 else
                 {
                     f.Status = 1;
-                    entity.Entry(f).State = System.Data.EntityState.Modified;
+                    entity.Entry(f).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                     entity.SaveChanges();
                     return RedirectToAction("Friend_Profile", new { id = f.FriendId });
 
@@ -151,7 +151,7 @@ namespace Social_Frenzy.Controllers
         {
             Friend friend = entity.Friends.First(x => x.UserId == uid && x.FriendId == fid);
             friend.Status = 2;
-            entity.Entry(friend).State = System.Data.EntityState.Modified;
+            entity.Entry(friend).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
 
             User user = entity.Users.First(x => x.Id == uid);
@@ -159,14 +159,14 @@ namespace Social_Frenzy.Controllers
             count++;
             user.Friends = count;
 
-            entity.Entry(user).State = System.Data.EntityState.Modified;
+            entity.Entry(user).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
             User user1 = entity.Users.First(x => x.Id == fid);
             count = Convert.ToInt16(user1.Friends);
             count++;
             user1.Friends = count;
 
-            entity.Entry(user1).State = System.Data.EntityState.Modified;
+            entity.Entry(user1).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
 
             int ruid = (int)Session["id"];
@@ -192,14 +192,14 @@ namespace Social_Frenzy.Controllers
             count--;
             user.Friends = count;
 
-            entity.Entry(user).State = System.Data.EntityState.Modified;
+            entity.Entry(user).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
             User user1 = entity.Users.First(x => x.Id == fid);
             count = Convert.ToInt16(user1.Friends);
             count--;
             user1.Friends = count;
 
-            entity.Entry(user1).State = System.Data.EntityState.Modified;
+            entity.Entry(user1).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
 
             int ruid = (int)Session["id"];

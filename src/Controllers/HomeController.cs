@@ -41,7 +41,7 @@ namespace Social_Frenzy.Controllers
                     if (item.Status == null || item.Status == 0)
                         count++;
                     item.Status = 1;
-                    entity.Entry(item).State = System.Data.EntityState.Modified;
+                    entity.Entry(item).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                     entity.SaveChanges();
                 }
                 Session["notificationCount"] = count;
@@ -180,7 +180,7 @@ namespace Social_Frenzy.Controllers
                     user.Work = obj.Work;
                 if (obj.Study != null)
                     user.Study = obj.Study;
-                entity.Entry(user).State = System.Data.EntityState.Modified;
+                entity.Entry(user).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entity.SaveChanges();
                 return View("Profile", user);
             }
@@ -212,7 +212,7 @@ namespace Social_Frenzy.Controllers
                 user = Session["user"] as User;
                 user = entity.Users.First(x => x.Id == user.Id);
                 user.Photo = photo;
-                entity.Entry(user).State = System.Data.EntityState.Modified;
+                entity.Entry(user).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entity.SaveChanges();
                 Session["profile"] = user.Photo;
             }

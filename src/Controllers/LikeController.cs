@@ -59,7 +59,7 @@ namespace Social_Frenzy.Controllers
                     entity.SaveChanges();
 
                 }
-                entity.Entry(comment).State = System.Data.EntityState.Modified;
+                entity.Entry(comment).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
 
                 entity.SaveChanges();
             }
@@ -101,7 +101,7 @@ namespace Social_Frenzy.Controllers
                     entity.Likes.Remove(likePost);
                     entity.SaveChanges();
                 }
-                entity.Entry(post).State = System.Data.EntityState.Modified;
+                entity.Entry(post).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
                 entity.SaveChanges();
             }
           
