@@ -41,7 +41,7 @@ namespace Social_Frenzy.Controllers
 
                 return RedirectToAction("Friend_Profile", "Friend", new { id =ID });
             }
-            return RedirectToAction("ShowPost", "Home", new { id = obj.UserId, postId = obj.PostId });
+            return RedirectToAction("ShowPost", "Home", new { uid = obj.UserId, pid = obj.PostId });
         }
 
      

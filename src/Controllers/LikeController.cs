@@ -120,7 +120,7 @@ namespace Social_Frenzy.Controllers
             }
 
            
-             return RedirectToAction("ShowPost", "Home", new { id = dynamicID,pid=dynamicPostID});
+             return RedirectToAction("ShowPost", "Home", new { uid = dynamicID,pid=dynamicPostID});
 
         }
           
