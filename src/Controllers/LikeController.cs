@@ -47,7 +47,7 @@ namespace Social_Frenzy.Controllers
                     like--;
                     comment.Likes = like;
                     comment.Status = 0;
-                    if(sessionID!=uid)
+                    if (sessionID != comment.FriendId)
                     {
                         int id=Convert.ToInt16(comment.FriendId);
                         DeleteLikeNotification(cid, pid, uid, name,id);
@@ -160,7 +160,7 @@ namespace Social_Frenzy.Controllers
             Notification notify = new Notification();
             if(name=="Comment")
             {
-            notify = entity.Notifications.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == uid&&x.Liker==fid);
+            notify = entity.Notifications.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == uid&&x.Liker==fid && x.FriendId == (int)Session["id"]);
 
             }
             else
