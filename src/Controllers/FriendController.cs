@@ -257,7 +257,7 @@ namespace Social_Frenzy.Controllers
                 Session["photo"] = filename;
 
             }
-            int uid = (int)Session["FriendID"];
+            int uid = (int)Session["Friends"];
             return RedirectToAction("Friend_Profile", "Friend", new { id = uid });
         }
     }
