@@ -1,0 +1,52 @@
+using System.Net;
+using System.Text.Json;
+
+namespace Social_Frenzy.Tests;
+
+// One browser's visit to the running site (scripts/site start): its cookies, and the forms it sends.
+public class Site
+{
+    public readonly HttpClient Http = new(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = false })
+    {
+        BaseAddress = new Uri(Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/")
+    };
+    public string Email = Guid.NewGuid().ToString("N") + "@example.org";
+    public string FirstName = "F" + Guid.NewGuid().ToString("N")[..12];
+    public int Id;
+
+    public async Task<HttpResponseMessage> Post(string url, params string[] fields) =>
+        await Http.PostAsync(url, new FormUrlEncodedContent(fields.Select(f => f.Split('=', 2))
+            .Select(f => KeyValuePair.Create(f[0], f[1]))));
+
+    public async Task<string> Get(string url) => await (await Http.GetAsync(url)).Content.ReadAsStringAsync();
+
+    public async Task<HttpResponseMessage> Upload(string url, string fileName)
+    {
+        var form = new MultipartFormDataContent { { new ByteArrayContent("photo of "u8.ToArray().Concat(System.Text.Encoding.UTF8.GetBytes(fileName)).ToArray()), "file", fileName } };
+        return await Http.PostAsync(url, form);
+    }
+
+    public async Task<HttpResponseMessage> SignUp() =>
+        await Post("/Home/AddUser", "FirstName=" + FirstName, "LastName=Tester", "Email=" + Email, "Password=secret",
+            "Day=1", "Month=2", "Year=1990", "Sex=Female");
+
+    public async Task<HttpResponseMessage> SignIn(string password = "secret") =>
+        await Post("/Home/ValidateUser", "Email=" + Email, "Password=" + password);
+
+    // The id of the newest post on a page (the first "Show" link).
+    public static int PostId(string page) =>
+        int.Parse(System.Text.RegularExpressions.Regex.Match(page, @"ShowPost\?uid=\d+&amp;pid=(\d+)").Groups[1].Value);
+
+    public static string Location(HttpResponseMessage response) => response.Headers.Location?.OriginalString;
+
+    // A new user, signed up and signed in, with the id that the people search gives.
+    public static async Task<Site> NewUser()
+    {
+        var site = new Site();
+        await site.SignUp();
+        Assert.Equal("/Home/Home", Location(await site.SignIn()));
+        var found = JsonDocument.Parse(await site.Get("/Home/AutoCompleteFriend?term=" + site.FirstName)).RootElement;
+        site.Id = found[0].GetProperty("id").GetInt32();
+        return site;
+    }
+}
