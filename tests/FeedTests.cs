@@ -1,0 +1,93 @@
+namespace Social_Frenzy.Tests;
+
+// The news feed, posts, comments, likes, notifications and people search.
+public class FeedTests
+{
+    [Fact]
+    public async Task AStatusWithAPhotoAppearsOnTheFeed()
+    {
+        var ann = await Site.NewUser();
+        string photo = Guid.NewGuid().ToString("N") + ".jpg";
+        Assert.Contains("/Images/" + photo, await (await ann.Upload("/Home/SaveStatusPhoto", photo)).Content.ReadAsStringAsync());
+        Assert.Equal("/Home/Home", Site.Location(await ann.Post("/Post/AddPost", "PostType=Home", "Description=Hello feed")));
+        string feed = await ann.Get("/Home/Home");
+        Assert.Contains("Hello feed", feed);
+        Assert.Contains("src=\"/Images/" + photo + "\"", feed);
+        Assert.Equal("photo of " + photo, await ann.Get("/Images/" + photo));
+    }
+
+    [Fact]
+    public async Task ACommentShowsOnThePostAndNotifiesItsOwner()
+    {
+        var ann = await Site.NewUser();
+        var bob = await Site.NewUser();
+        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Comment here");
+        int post = Site.PostId(await ann.Get("/Home/Home"));
+        var response = await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Nice one", "View=ShowPost");
+        Assert.Equal($"/Home/ShowPost?uid={ann.Id}&pid={post}", Site.Location(response));
+        Assert.Contains(bob.FirstName + " Tester</b> Nice one", await bob.Get(Site.Location(response)));
+        Assert.Contains("1 new notifications", await ann.Get("/Home/Home"));
+        Assert.Contains("0 new notifications", await ann.Get("/Home/Home"));
+        Assert.Contains(bob.FirstName + " Tester commented on your post", await ann.Get("/Home/Notifications"));
+    }
+
+    [Fact]
+    public async Task ALikeIsCountedAndASecondOneTakesItBack()
+    {
+        var ann = await Site.NewUser();
+        var bob = await Site.NewUser();
+        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Like me");
+        int post = Site.PostId(await ann.Get("/Home/Home"));
+        string like = $"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=ShowPost";
+        Assert.Equal($"/Home/ShowPost?uid={ann.Id}&pid={post}", Site.Location(await bob.Http.GetAsync(like)));
+        Assert.Contains("1 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
+        Assert.Equal("/Home/Home", Site.Location(await bob.Http.GetAsync(like.Replace("ShowPost", "Home"))));
+        Assert.Contains("0 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
+    }
+
+    [Fact]
+    public async Task ACommentsLikeNotifiesItsWriterAndUnlikingTakesOnlyThatNotificationBack()
+    {
+        var ann = await Site.NewUser();
+        var bob = await Site.NewUser();
+        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Comments");
+        int post = Site.PostId(await ann.Get("/Home/Home"));
+        await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Mine", "View=Home");
+        string show = $"/Home/ShowPost?uid={ann.Id}&pid={post}";
+        string comment = System.Text.RegularExpressions.Regex.Match(await bob.Get(show), @"cid=(\d+)&amp;pid=\d+&amp;uid=\d+&amp;name=Comment").Groups[1].Value;
+        string like = $"/Like/AddLike?cid={comment}&pid={post}&uid={ann.Id}&name=Comment&view=ShowPost";
+        async Task<string> Notifications(Site site) => await site.Get("/Home/Home") + await site.Get("/Home/Notifications");
+
+        await ann.Http.GetAsync(like);
+        Assert.Contains("1 likes</small>", await ann.Get(show));
+        Assert.Contains(ann.FirstName + " Tester likes your comment.", await Notifications(bob));
+        Assert.Equal(show, Site.Location(await ann.Http.GetAsync(like)));
+        Assert.Contains("0 likes</small>", await ann.Get(show));
+        Assert.DoesNotContain("likes your comment.", await Notifications(bob));
+        await bob.Http.GetAsync(like);
+        Assert.Equal(show, Site.Location(await bob.Http.GetAsync(like)));
+        Assert.Contains(bob.FirstName + " Tester commented on your post", await Notifications(ann));
+    }
+
+    [Fact]
+    public async Task DeletingAPostTakesItsCommentsLikesAndNotifications()
+    {
+        var ann = await Site.NewUser();
+        var bob = await Site.NewUser();
+        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Short-lived");
+        int post = Site.PostId(await ann.Get("/Home/Home"));
+        await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Gone soon", "View=Home");
+        await bob.Http.GetAsync($"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=Home");
+        Assert.Equal("/Home/Home", Site.Location(await ann.Http.GetAsync($"/Home/DeletePost/{post}?view=Home")));
+        Assert.DoesNotContain("Short-lived", await ann.Get("/Home/Home"));
+        Assert.DoesNotContain("commented on your post", await ann.Get("/Home/Notifications"));
+    }
+
+    [Fact]
+    public async Task PeopleSearchFindsAUserByPartOfAName()
+    {
+        var ann = await Site.NewUser();
+        string found = await new Site().Get("/Home/AutoCompleteFriend?term=" + ann.FirstName[3..9].ToUpper());
+        Assert.Contains($"{{\"name\":\"{ann.FirstName} Tester\",\"id\":{ann.Id}}}", found);
+    }
+}
