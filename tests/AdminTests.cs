@@ -35,9 +35,8 @@ public class AdminTests
     {
         var ann = await Site.NewUser();
         var bob = await Site.NewUser();
-        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Against the rules");
-        int post = Site.PostId(await ann.Get("/Home/Home"));
-        await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Indeed", "View=Home");
+        int post = await ann.NewPost("Against the rules");
+        await bob.Comment(ann, post, "Indeed");
         await bob.Http.GetAsync($"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=Home");
         var admin = await NewAdmin();
         Assert.Contains("Against the rules</p>", await admin.Get("/Admin/Posts/" + ann.Id));

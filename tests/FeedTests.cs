@@ -21,9 +21,8 @@ public class FeedTests
     {
         var ann = await Site.NewUser();
         var bob = await Site.NewUser();
-        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Comment here");
-        int post = Site.PostId(await ann.Get("/Home/Home"));
-        var response = await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Nice one", "View=ShowPost");
+        int post = await ann.NewPost("Comment here");
+        var response = await bob.Comment(ann, post, "Nice one", "ShowPost");
         Assert.Equal($"/Home/ShowPost?uid={ann.Id}&pid={post}", Site.Location(response));
         Assert.Contains(bob.FirstName + " Tester</b> Nice one", await bob.Get(Site.Location(response)));
         Assert.Contains("1 new notifications", await ann.Get("/Home/Home"));
@@ -36,8 +35,7 @@ public class FeedTests
     {
         var ann = await Site.NewUser();
         var bob = await Site.NewUser();
-        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Like me");
-        int post = Site.PostId(await ann.Get("/Home/Home"));
+        int post = await ann.NewPost("Like me");
         string like = $"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=ShowPost";
         Assert.Equal($"/Home/ShowPost?uid={ann.Id}&pid={post}", Site.Location(await bob.Http.GetAsync(like)));
         Assert.Contains("1 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
@@ -50,9 +48,8 @@ public class FeedTests
     {
         var ann = await Site.NewUser();
         var bob = await Site.NewUser();
-        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Comments");
-        int post = Site.PostId(await ann.Get("/Home/Home"));
-        await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Mine", "View=Home");
+        int post = await ann.NewPost("Comments");
+        await bob.Comment(ann, post, "Mine");
         string show = $"/Home/ShowPost?uid={ann.Id}&pid={post}";
         string comment = System.Text.RegularExpressions.Regex.Match(await bob.Get(show), @"cid=(\d+)&amp;pid=\d+&amp;uid=\d+&amp;name=Comment").Groups[1].Value;
         string like = $"/Like/AddLike?cid={comment}&pid={post}&uid={ann.Id}&name=Comment&view=ShowPost";
@@ -74,9 +71,8 @@ public class FeedTests
     {
         var ann = await Site.NewUser();
         var bob = await Site.NewUser();
-        await ann.Post("/Post/AddPost", "PostType=Home", "Description=Short-lived");
-        int post = Site.PostId(await ann.Get("/Home/Home"));
-        await bob.Post("/Comment/AddComment", "UserId=" + ann.Id, "PostId=" + post, "Description=Gone soon", "View=Home");
+        int post = await ann.NewPost("Short-lived");
+        await bob.Comment(ann, post, "Gone soon");
         await bob.Http.GetAsync($"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=Home");
         Assert.Equal("/Home/Home", Site.Location(await ann.Http.GetAsync($"/Home/DeletePost/{post}?view=Home")));
         Assert.DoesNotContain("Short-lived", await ann.Get("/Home/Home"));

@@ -22,7 +22,7 @@ public class Site
 
     public async Task<HttpResponseMessage> Upload(string url, string fileName)
     {
-        var form = new MultipartFormDataContent { { new ByteArrayContent("photo of "u8.ToArray().Concat(System.Text.Encoding.UTF8.GetBytes(fileName)).ToArray()), "file", fileName } };
+        var form = new MultipartFormDataContent { { new StringContent("photo of " + fileName), "file", fileName } };
         return await Http.PostAsync(url, form);
     }
 
@@ -33,9 +33,15 @@ public class Site
     public async Task<HttpResponseMessage> SignIn(string password = "secret") =>
         await Post("/Home/ValidateUser", "Email=" + Email, "Password=" + password);
 
-    // The id of the newest post on a page (the first "Show" link).
-    public static int PostId(string page) =>
-        int.Parse(System.Text.RegularExpressions.Regex.Match(page, @"ShowPost\?uid=\d+&amp;pid=(\d+)").Groups[1].Value);
+    // Posts a status and gives its id, from the newest post's "Show" link on the feed.
+    public async Task<int> NewPost(string description)
+    {
+        await Post("/Post/AddPost", "PostType=Home", "Description=" + description);
+        return int.Parse(System.Text.RegularExpressions.Regex.Match(await Get("/Home/Home"), @"ShowPost\?uid=\d+&amp;pid=(\d+)").Groups[1].Value);
+    }
+
+    public async Task<HttpResponseMessage> Comment(Site owner, int post, string description, string view = "Home") =>
+        await Post("/Comment/AddComment", "UserId=" + owner.Id, "PostId=" + post, "Description=" + description, "View=" + view);
 
     public static string Location(HttpResponseMessage response) => response.Headers.Location?.OriginalString;
 
