@@ -45,12 +45,13 @@ public class Site
 
     public static string Location(HttpResponseMessage response) => response.Headers.Location?.OriginalString;
 
-    // A new user, signed up and signed in, with the id that the people search gives.
+    // A new user, signed up and signed in (on the feed, where the sign-in leads), with the id that the people search gives.
     public static async Task<Site> NewUser()
     {
         var site = new Site();
         await site.SignUp();
         Assert.Equal("/Home/Home", Location(await site.SignIn()));
+        await site.Get("/Home/Home");
         var found = JsonDocument.Parse(await site.Get("/Home/AutoCompleteFriend?term=" + site.FirstName)).RootElement;
         site.Id = found[0].GetProperty("id").GetInt32();
         return site;
