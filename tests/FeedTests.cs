@@ -7,13 +7,21 @@ public class FeedTests
     public async Task AStatusWithAPhotoAppearsOnTheFeed()
     {
         var ann = await Site.NewUser();
-        string photo = Guid.NewGuid().ToString("N") + ".jpg";
-        Assert.Contains("/Images/" + photo, await (await ann.Upload("/Home/SaveStatusPhoto", photo)).Content.ReadAsStringAsync());
+        string photo = Site.Picture(await (await ann.Upload("/Home/SaveStatusPhoto", "status.png")).Content.ReadAsStringAsync());
         Assert.Equal("/Home/Home", Site.Location(await ann.Post("/Post/AddPost", "PostType=Home", "Description=Hello feed")));
         string feed = await ann.Get("/Home/Home");
         Assert.Contains("Hello feed", feed);
         Assert.Contains("src=\"/Images/" + photo + "\"", feed);
-        Assert.Equal("photo of " + photo, await ann.Get("/Images/" + photo));
+        Assert.Equal("photo of status.png", await ann.Get("/Images/" + photo));
+    }
+
+    [Fact]
+    public async Task APostIsTakenOnlyFromTheSitesOwnForm()
+    {
+        var ann = await Site.NewUser();
+        await ann.Http.PostAsync("/Post/AddPost", new FormUrlEncodedContent([KeyValuePair.Create("Description", "Not my form")]));
+        await ann.Http.GetAsync("/Post/AddPost?Description=Not+my+form");
+        Assert.DoesNotContain("Not my form", await ann.Get("/Home/Home"));
     }
 
     [Fact]

@@ -1,5 +1,7 @@
 using System.Net;
 using System.Text.Json;
+using System.Text.RegularExpressions;
+using Npgsql;
 
 namespace Social_Frenzy.Tests;
 
@@ -13,17 +15,40 @@ public class Site
     public string Email = Guid.NewGuid().ToString("N") + "@example.org";
     public string FirstName = "F" + Guid.NewGuid().ToString("N")[..12];
     public int Id;
+    private string token; // the anti-forgery token of the last page with a form
+
 
     public async Task<HttpResponseMessage> Post(string url, params string[] fields) =>
-        await Http.PostAsync(url, new FormUrlEncodedContent(fields.Select(f => f.Split('=', 2))
-            .Select(f => KeyValuePair.Create(f[0], f[1]))));
+        await Http.PostAsync(url, new FormUrlEncodedContent(fields.Append("__RequestVerificationToken=" + token)
+            .Select(f => f.Split('=', 2)).Select(f => KeyValuePair.Create(f[0], f[1]))));
 
-    public async Task<string> Get(string url) => await (await Http.GetAsync(url)).Content.ReadAsStringAsync();
+    public async Task<string> Get(string url)
+    {
+        string page = await (await Http.GetAsync(url)).Content.ReadAsStringAsync();
+        var found = Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"");
+        token = found.Success ? found.Groups[1].Value : token;
+        return page;
+    }
 
     public async Task<HttpResponseMessage> Upload(string url, string fileName)
     {
         var form = new MultipartFormDataContent { { new StringContent("photo of " + fileName), "file", fileName } };
+        form.Add(new StringContent(token ?? ""), "__RequestVerificationToken");
         return await Http.PostAsync(url, form);
+    }
+
+    // The name under which an upload was saved, from the preview that the page shows of it.
+    public static string Picture(string page) => Regex.Match(page, "src=\"/Images/([^\"]+)\" width=\"150\"").Groups[1].Value;
+
+    // One value from the site's database (the connection string of src/Web.config).
+    public static async Task<object> Scalar(string sql, params object[] values)
+    {
+        await using var connection = new NpgsqlConnection("Host=localhost;Database=social_frenzy;Username=social_frenzy;Password=social_frenzy");
+        await connection.OpenAsync();
+        await using var command = new NpgsqlCommand(sql, connection);
+        foreach (object value in values)
+            command.Parameters.Add(new NpgsqlParameter { Value = value });
+        return await command.ExecuteScalarAsync();
     }
 
     public async Task<HttpResponseMessage> SignUp() =>
@@ -37,7 +62,7 @@ public class Site
     public async Task<int> NewPost(string description)
     {
         await Post("/Post/AddPost", "PostType=Home", "Description=" + description);
-        return int.Parse(System.Text.RegularExpressions.Regex.Match(await Get("/Home/Home"), @"ShowPost\?uid=\d+&amp;pid=(\d+)").Groups[1].Value);
+        return int.Parse(Regex.Match(await Get("/Home/Home"), @"ShowPost\?uid=\d+&amp;pid=(\d+)").Groups[1].Value);
     }
 
     public async Task<HttpResponseMessage> Comment(Site owner, int post, string description, string view = "Home") =>

@@ -9,6 +9,8 @@ namespace Social_Frenzy.Controllers
     public class CommentController : Controller
     {
         MyDatabaseEntities entity = new MyDatabaseEntities();
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult AddComment(Comment obj)
         {
            int sessionID = (int)Session["id"];

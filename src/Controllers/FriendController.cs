@@ -243,6 +243,7 @@ namespace Social_Frenzy.Controllers
             }
         }
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SaveWallPhoto(HttpPostedFileBase file)
         {
             if (file != null)

@@ -162,6 +162,8 @@ namespace Social_Frenzy.Controllers
                 return View("Index");
             }
         }
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SubmitForm(User obj)
         {
             if ((string)Session["TypeUser"] == "User" && Session["id"] != null)
@@ -200,6 +202,7 @@ namespace Social_Frenzy.Controllers
             return Json(false, JsonRequestBehavior.AllowGet);
         }
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SaveProfile(HttpPostedFileBase file)
         {
             User user = null;
@@ -219,6 +222,7 @@ namespace Social_Frenzy.Controllers
             return View("Profile",user);
         }
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult SaveStatusPhoto(HttpPostedFileBase file)
         {
             if (file != null)
@@ -235,6 +239,7 @@ namespace Social_Frenzy.Controllers
             var posts = entity.Posts.OrderByDescending(x => x.CurrentDate).ToList();
             return View("Home", posts);
         }
+        [ValidateAntiForgeryToken]
         public ActionResult SaveWallPhoto(HttpPostedFileBase file)
         {
             if (file != null)

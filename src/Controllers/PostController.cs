@@ -12,6 +12,8 @@ namespace Social_Frenzy.Controllers
      MyDatabaseEntities entity = new MyDatabaseEntities();
 
 
+     [HttpPost]
+     [ValidateAntiForgeryToken]
      public ActionResult AddPost(Post post)
      {
          if ((string)Session["flag"] == "one")
