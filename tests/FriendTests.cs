@@ -51,10 +51,10 @@ public class FriendTests
     {
         var (ann, bob) = await Requested();
         await bob.Http.GetAsync($"/Friend/AddFriend?uid={ann.Id}&fid={bob.Id}");
-        string photo = Guid.NewGuid().ToString("N") + ".jpg";
         await ann.Get("/Friend/Friend_Profile/" + bob.Id);
-        Assert.Equal("/Friend/Friend_Profile/" + bob.Id, Site.Location(await ann.Upload("/Friend/SaveWallPhoto", photo)));
-        Assert.Contains("<img src=\"/Images/" + photo + "\" width=\"150\"", await ann.Get("/Friend/Friend_Profile/" + bob.Id));
+        Assert.Equal("/Friend/Friend_Profile/" + bob.Id, Site.Location(await ann.Upload("/Friend/SaveWallPhoto", "wall.gif")));
+        string photo = Site.Picture(await ann.Get("/Friend/Friend_Profile/" + bob.Id));
+        Assert.EndsWith(".gif", photo);
         var posted = await ann.Post("/Post/AddPost", "FriendId=" + bob.Id, "PostType=Status", "Description=Hi Bob");
         Assert.Equal("/Friend/Friend_Profile/" + bob.Id, Site.Location(posted));
         string wall = await ann.Get("/Friend/Friend_Profile/" + bob.Id);

@@ -15,23 +15,26 @@ public class ProfileTests
     }
 
     [Fact]
-    public async Task AnUploadBecomesTheProfilePhoto()
+    public async Task AnUploadBecomesTheProfilePhotoUnderANameOfItsOwnWhenItIsAPicture()
     {
         var ann = await Site.NewUser();
-        string photo = Guid.NewGuid().ToString("N") + ".jpg";
-        await ann.Get("/Home/Profile");
-        await ann.Upload("/Home/SaveProfile", photo);
-        Assert.Contains("<img src=\"/Images/" + photo + "\" width=\"160\"", await ann.Get("/Home/Profile"));
-        Assert.Equal("photo of " + photo, await ann.Get("/Images/" + photo));
+        var bob = await Site.NewUser();
+        await ann.Upload("/Home/SaveProfile", "me.JPG");
+        await bob.Upload("/Home/SaveProfile", "me.JPG");
+        string photo = System.Text.RegularExpressions.Regex.Match(await ann.Get("/Home/Profile"), "<img src=\"/Images/([^\"]+)\" width=\"160\"").Groups[1].Value;
+        Assert.EndsWith(".jpg", photo);
+        Assert.DoesNotContain(photo, await bob.Get("/Home/Profile"));
+        Assert.Equal("photo of me.JPG", await ann.Get("/Images/" + photo));
+        await ann.Upload("/Home/SaveProfile", "notes.txt");
+        Assert.Contains("<img src=\"/Images/" + photo, await ann.Get("/Home/Profile"));
     }
 
     [Fact]
     public async Task AWallPostWithAPhotoShowsOnTheProfileAndInPhotos()
     {
         var ann = await Site.NewUser();
-        string photo = Guid.NewGuid().ToString("N") + ".jpg";
         await ann.Get("/Home/Profile");
-        Assert.Contains("/Images/" + photo, await (await ann.Upload("/Home/SaveWallPhoto", photo)).Content.ReadAsStringAsync());
+        string photo = Site.Picture(await (await ann.Upload("/Home/SaveWallPhoto", "wall.jpg")).Content.ReadAsStringAsync());
         Assert.Equal("/Home/Profile", Site.Location(await ann.Post("/Post/AddPost", "PostType=Profile", "Description=On my wall")));
         string profile = await ann.Get("/Home/Profile");
         Assert.Contains("On my wall", profile);

@@ -246,9 +246,9 @@ namespace Social_Frenzy.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult SaveWallPhoto(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (file != null && ImageFile.IsPicture(file.FileName))
             {
-                var filename = Path.GetFileName(file.FileName);
+                var filename = ImageFile.NewName(file.FileName);
                 var path = Path.Combine(Server.MapPath("~/Images/"), filename);
                 string savePath = "/Images/" + filename;
                 file.SaveAs(path);

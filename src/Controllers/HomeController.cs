@@ -206,9 +206,9 @@ namespace Social_Frenzy.Controllers
         public ActionResult SaveProfile(HttpPostedFileBase file)
         {
             User user = null;
-            if (file != null)
+            if (file != null && ImageFile.IsPicture(file.FileName))
             {
-                string photo = System.IO.Path.GetFileName(file.FileName);
+                string photo = ImageFile.NewName(file.FileName);
                 string path = System.IO.Path.Combine(Server.MapPath("~/Images/"), photo);
                 string file_path = "/Images/" + photo;
                 file.SaveAs(path);
@@ -225,9 +225,9 @@ namespace Social_Frenzy.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult SaveStatusPhoto(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (file != null && ImageFile.IsPicture(file.FileName))
             {
-                string photo = System.IO.Path.GetFileName(file.FileName);
+                string photo = ImageFile.NewName(file.FileName);
                 string path = System.IO.Path.Combine(Server.MapPath("~/Images/"), photo);
                 string file_path = "/Images/" + photo;
                 file.SaveAs(path);
@@ -242,9 +242,9 @@ namespace Social_Frenzy.Controllers
         [ValidateAntiForgeryToken]
         public ActionResult SaveWallPhoto(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (file != null && ImageFile.IsPicture(file.FileName))
             {
-                string photo = System.IO.Path.GetFileName(file.FileName);
+                string photo = ImageFile.NewName(file.FileName);
                 string path = System.IO.Path.Combine(Server.MapPath("~/Images/"), photo);
                 string file_path = "/Images/" + photo;
                 file.SaveAs(path);
