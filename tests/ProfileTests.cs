@@ -12,6 +12,7 @@ public class ProfileTests
         Assert.Contains("Annie Tester", page);
         Assert.Contains("City: Paris · Work: Bakery · Study: Art", page);
         Assert.Equal("/Home/Home", Site.Location(await ann.SignIn("changed")));
+        Assert.DoesNotContain("changed", (string)await Site.Scalar("SELECT \"Password\" FROM \"Users\" WHERE \"Id\" = $1", ann.Id));
     }
 
     [Fact]

@@ -26,6 +26,17 @@ public class VisitorTests
         Assert.Equal("/", Site.Location(await site.SignUp()));
         Assert.Equal("/Home/Home", Site.Location(await site.SignIn()));
         Assert.Contains(site.FirstName + " Tester", await site.Get("/Home/Home"));
+        Assert.DoesNotContain("secret", (string)await Site.Scalar("SELECT \"Password\" FROM \"Users\" WHERE \"Email\" = $1", site.Email));
+    }
+
+    [Fact]
+    public async Task AWrongPasswordShowsTheSignInFormWithAMessage()
+    {
+        var site = new Site();
+        await site.SignUp();
+        string page = await (await site.SignIn("wrong")).Content.ReadAsStringAsync();
+        Assert.Contains("Invalid username or password.", page);
+        Assert.Contains("action=\"/Home/ValidateUser\"", page);
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using System.Windows.Forms;
 
 namespace Social_Frenzy.Controllers
 {
@@ -158,7 +157,7 @@ namespace Social_Frenzy.Controllers
             }
             else
             {
-                MessageBox.Show("Invalid username or password.");
+                ViewBag.Message = "Invalid username or password.";
                 return View("Index");
             }
         }
@@ -175,7 +174,7 @@ namespace Social_Frenzy.Controllers
                 if (obj.LastName != null)
                     user.LastName = obj.LastName;
                 if (obj.Password != null)
-                    user.Password = obj.Password;
+                    user.Password = System.Web.Helpers.Crypto.HashPassword(obj.Password);
                 if (obj.City != null)
                     user.City = obj.City;
                 if (obj.Work != null)

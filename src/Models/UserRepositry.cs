@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using System.Web.Helpers;
 
 namespace Social_Frenzy.Models
 {
@@ -17,7 +18,7 @@ namespace Social_Frenzy.Models
             {
                 if(user.Email==obj.Email)
                 {
-                    if(user.Password==obj.Password)
+                    if(Crypto.VerifyHashedPassword(user.Password, obj.Password))
                     {
                      return user;
                     }
@@ -29,6 +30,7 @@ namespace Social_Frenzy.Models
         }
         public void Save(User obj)
         {
+            obj.Password = Crypto.HashPassword(obj.Password);
             entity.Users.Add(obj);
             entity.SaveChanges();
         }
