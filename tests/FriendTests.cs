@@ -17,6 +17,7 @@ public class FriendTests
     {
         var (ann, bob) = await Requested();
         Assert.Contains("Cancel request", await ann.Get("/Friend/Friend_Profile/" + bob.Id));
+        Assert.IsType<DateTime>(await Site.Scalar("SELECT \"Time\" FROM \"Friends\" WHERE \"UserId\" = $1 AND \"FriendId\" = $2", ann.Id, bob.Id));
         Assert.Contains("Sent you a friend request.", await bob.Get("/Friend/Friend_Profile/" + ann.Id));
         Assert.Contains("Friend requests (1)", await bob.Get("/Home/Home"));
         await ann.Http.GetAsync("/Friend/CancelRequest/" + bob.Id);
@@ -35,6 +36,21 @@ public class FriendTests
         Assert.Contains("Post on " + ann.FirstName + "'s wall", await bob.Get("/Friend/Friend_Profile/" + ann.Id));
         Assert.Contains($"/Friend/Friend_Profile/{ann.Id}\">{ann.FirstName} Tester", await bob.Get("/Home/Friends"));
         Assert.Contains($"/Friend/Friend_Profile/{bob.Id}\">{bob.FirstName} Tester", await bob.Get("/Friend/Friends/" + ann.Id));
+        await ann.Http.GetAsync($"/Friend/IgnoreFriend?uid={ann.Id}&fid={bob.Id}");
+        Assert.Contains("0 friends", await ann.Get("/Home/Profile"));
+        Assert.Contains("0 friends", await bob.Get("/Home/Profile"));
+    }
+
+    [Fact]
+    public async Task OnlyTheAskedUserAcceptsARequestAndOnlyTheTwoRemoveIt()
+    {
+        var (ann, bob) = await Requested();
+        var carl = await Site.NewUser();
+        await carl.Http.GetAsync($"/Friend/AddFriend?uid={ann.Id}&fid={bob.Id}");
+        await ann.Http.GetAsync($"/Friend/AddFriend?uid={ann.Id}&fid={bob.Id}");
+        await carl.Http.GetAsync($"/Friend/IgnoreFriend?uid={ann.Id}&fid={bob.Id}");
+        Assert.Contains("Friend requests (1)", await bob.Get("/Home/Home"));
+        Assert.Contains("0 friends", await bob.Get("/Home/Profile"));
     }
 
     [Fact]
@@ -44,6 +60,7 @@ public class FriendTests
         Assert.Equal("/Home/Home", Site.Location(await bob.Http.GetAsync($"/Friend/IgnoreFriend?uid={ann.Id}&fid={bob.Id}")));
         Assert.Contains("Friend requests (0)", await bob.Get("/Home/Home"));
         Assert.Contains("Add friend", await ann.Get("/Friend/Friend_Profile/" + bob.Id));
+        Assert.Contains("0 friends", await ann.Get("/Home/Profile"));
     }
 
     [Fact]

@@ -128,6 +128,7 @@ namespace Social_Frenzy.Controllers
                 friend.UserId = (int)Session["id"];
                 friend.FriendId = id;
                 friend.Status =1;
+                friend.Time = DateTime.Now;
                 entity.Friends.Add(friend);
                 entity.SaveChanges();
                 return RedirectToAction("Friend_Profile", new { id = friend.FriendId});
@@ -149,7 +150,7 @@ namespace Social_Frenzy.Controllers
         }
         public ActionResult AddFriend(int uid, int fid)
         {
-            Friend friend = entity.Friends.First(x => x.UserId == uid && x.FriendId == fid);
+            Friend friend = entity.Friends.First(x => x.UserId == uid && x.FriendId == fid && fid == (int)Session["id"]);
             friend.Status = 2;
             entity.Entry(friend).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
@@ -182,21 +183,23 @@ namespace Social_Frenzy.Controllers
 
         public ActionResult IgnoreFriend(int uid, int fid)
         {
-            Friend friend = entity.Friends.First(x => (x.UserId == uid && x.FriendId == fid) || (x.UserId == fid && x.FriendId == uid));
+            Friend friend = entity.Friends.First(x => ((x.UserId == uid && x.FriendId == fid) || (x.UserId == fid && x.FriendId == uid)) && (uid == (int)Session["id"] || fid == (int)Session["id"]));
             entity.Friends.Remove(friend);
 
             entity.SaveChanges();
 
             User user = entity.Users.First(x => x.Id == uid);
             int count = Convert.ToInt16(user.Friends);
-            count--;
+            if (friend.Status == 2)
+                count--;
             user.Friends = count;
 
             entity.Entry(user).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
             User user1 = entity.Users.First(x => x.Id == fid);
             count = Convert.ToInt16(user1.Friends);
-            count--;
+            if (friend.Status == 2)
+                count--;
             user1.Friends = count;
 
             entity.Entry(user1).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
