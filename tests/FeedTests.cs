@@ -82,6 +82,9 @@ public class FeedTests
         int post = await ann.NewPost("Short-lived");
         await bob.Comment(ann, post, "Gone soon");
         await bob.Http.GetAsync($"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=Home");
+        await bob.Http.GetAsync($"/Home/DeletePost/{post}?view=Home");
+        await new Site().Http.GetAsync($"/Home/DeletePost/{post}?view=Home");
+        Assert.Contains("Short-lived", await ann.Get("/Home/Home"));
         Assert.Equal("/Home/Home", Site.Location(await ann.Http.GetAsync($"/Home/DeletePost/{post}?view=Home")));
         Assert.DoesNotContain("Short-lived", await ann.Get("/Home/Home"));
         Assert.DoesNotContain("commented on your post", await ann.Get("/Home/Notifications"));

@@ -268,7 +268,7 @@ namespace Social_Frenzy.Controllers
         }
         public ActionResult DeletePost(int id, string view)
         {
-            Post post = entity.Posts.First(x => x.Id == id);
+            Post post = entity.Posts.First(x => x.Id == id && x.UserId == (int)Session["id"]);
             List<Comment> comments = entity.Comments.Where(x => x.PostId == id).ToList();
             for (int i = 0; i < comments.Count; i++)
             {
