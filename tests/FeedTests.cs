@@ -47,8 +47,10 @@ public class FeedTests
         string like = $"/Like/AddLike?cid=0&pid={post}&uid={ann.Id}&name=Post&view=ShowPost";
         Assert.Equal($"/Home/ShowPost?uid={ann.Id}&pid={post}", Site.Location(await bob.Http.GetAsync(like)));
         Assert.Contains("1 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
+        await (await Site.NewUser()).Http.GetAsync(like);
+        Assert.Contains("2 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
         Assert.Equal("/Home/Home", Site.Location(await bob.Http.GetAsync(like.Replace("ShowPost", "Home"))));
-        Assert.Contains("0 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
+        Assert.Contains("1 likes", await bob.Get($"/Home/ShowPost?uid={ann.Id}&pid={post}"));
     }
 
     [Fact]

@@ -20,7 +20,7 @@ namespace Social_Frenzy.Controllers
             if(name=="Comment")
             {
                 var comment = entity.Comments.First(x => x.Id == cid);
-                if (comment.Status == 0 && comment.Status != null)
+                if (!entity.Likes.Any(x => x.CommentId == cid && x.UserId == sessionID))
                 {
                     int like = Convert.ToInt16(comment.Likes);
                     like++;
@@ -33,7 +33,7 @@ namespace Social_Frenzy.Controllers
                     }
                     Like like1=new Like();
                     like1.PostId = pid;
-                    like1.UserId = uid;
+                    like1.UserId = sessionID;
                     like1.Type = name;
                     like1.CommentId=cid;
                     entity.Likes.Add(like1);
@@ -54,7 +54,7 @@ namespace Social_Frenzy.Controllers
 
                     }
                    
-                    Like likePost = entity.Likes.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == uid);
+                    Like likePost = entity.Likes.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == sessionID);
                     entity.Likes.Remove(likePost);
                     entity.SaveChanges();
 
@@ -66,7 +66,7 @@ namespace Social_Frenzy.Controllers
             else
             {
                 var post=entity.Posts.First(x => x.Id == pid);
-                if(post.Status==0 && post.Status!=null)
+                if(!entity.Likes.Any(x => x.CommentId == null && x.PostId == pid && x.UserId == sessionID))
                 {
                     int like = Convert.ToInt16(post.Likes);
                     like++;
@@ -78,7 +78,7 @@ namespace Social_Frenzy.Controllers
                     }
                     Like like1 = new Like();
                     like1.PostId = pid;
-                    like1.UserId = uid;
+                    like1.UserId = sessionID;
                     like1.Type = name;
                     entity.Likes.Add(like1);
 
@@ -97,7 +97,7 @@ namespace Social_Frenzy.Controllers
 
                     }
 
-                    Like likePost = entity.Likes.First(x => x.CommentId == null && x.PostId == pid && x.UserId == uid);
+                    Like likePost = entity.Likes.First(x => x.CommentId == null && x.PostId == pid && x.UserId == sessionID);
                     entity.Likes.Remove(likePost);
                     entity.SaveChanges();
                 }
@@ -165,7 +165,7 @@ namespace Social_Frenzy.Controllers
             }
             else
             {
-                notify = entity.Notifications.First(x =>x.CommentId==null && x.PostId == pid && x.UserId == uid);
+                notify = entity.Notifications.First(x =>x.CommentId==null && x.PostId == pid && x.UserId == uid && x.FriendId == (int)Session["id"]);
                 
             }
             entity.Notifications.Remove(notify);
