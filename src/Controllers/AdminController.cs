@@ -104,5 +104,11 @@ namespace Social_Frenzy.Controllers
             Session.RemoveAll();
             return RedirectToAction("Index","Home");
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

@@ -71,5 +71,11 @@ namespace Social_Frenzy.Controllers
             entity.SaveChanges();
 
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

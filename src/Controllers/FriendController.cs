@@ -264,5 +264,11 @@ namespace Social_Frenzy.Controllers
             int uid = (int)Session["Friends"];
             return RedirectToAction("Friend_Profile", "Friend", new { id = uid });
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

@@ -258,7 +258,7 @@ namespace Social_Frenzy.Controllers
         }
         public JsonResult AutoCompleteFriend(string term)
         {
-            var user = entity.Users.Where(x => x.FirstName.ToLower().Contains(term.ToLower()) || x.LastName.ToLower().Contains(term.ToLower())&&x.Type!="Admin").Select(x => new { name = x.FirstName + " " +x.LastName, id = x.Id });
+            var user = entity.Users.Where(x => (x.FirstName.ToLower().Contains(term.ToLower()) || x.LastName.ToLower().Contains(term.ToLower()))&&x.Type!="Admin").Select(x => new { name = x.FirstName + " " +x.LastName, id = x.Id });
             return Json(user, JsonRequestBehavior.AllowGet);
         }
         public ActionResult Logout()
@@ -314,6 +314,12 @@ namespace Social_Frenzy.Controllers
                 return RedirectToAction("Home", "Home");
             else
                 return RedirectToAction("Profile", "Home");
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Social_Frenzy.Controllers
                     comment.Status = 1;
                     if (sessionID != comment.FriendId)
                     {
-                        int id = Convert.ToInt16(comment.FriendId);
+                        int id = Convert.ToInt32(comment.FriendId);
                         AddLikeNotification(cid, pid, uid, name,id);
                     }
                     Like like1=new Like();
@@ -49,7 +49,7 @@ namespace Social_Frenzy.Controllers
                     comment.Status = 0;
                     if (sessionID != comment.FriendId)
                     {
-                        int id=Convert.ToInt16(comment.FriendId);
+                        int id=Convert.ToInt32(comment.FriendId);
                         DeleteLikeNotification(cid, pid, uid, name,id);
 
                     }
@@ -175,5 +175,11 @@ namespace Social_Frenzy.Controllers
 
        
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

@@ -64,5 +64,11 @@ namespace Social_Frenzy.Controllers
 
 
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                entity.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }
