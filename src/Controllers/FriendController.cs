@@ -53,7 +53,7 @@ namespace Social_Frenzy.Controllers
                     }
                     
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     TempData["status"] = "minus";
                     try
@@ -74,7 +74,7 @@ namespace Social_Frenzy.Controllers
                             Session["FriendPost"] = post;
                         }
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
                         TempData["status"] = "minus";
                     }
@@ -122,7 +122,7 @@ namespace Social_Frenzy.Controllers
 
 
             }
-            catch(Exception ep)
+            catch (Exception)
             {
                 Friend friend = new Friend();
                 friend.UserId = (int)Session["id"];

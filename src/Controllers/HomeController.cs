@@ -209,7 +209,6 @@ namespace Social_Frenzy.Controllers
             {
                 string photo = ImageFile.NewName(file.FileName);
                 string path = System.IO.Path.Combine(Server.MapPath("~/Images/"), photo);
-                string file_path = "/Images/" + photo;
                 file.SaveAs(path);
                 user = Session["user"] as User;
                 user = entity.Users.First(x => x.Id == user.Id);
