@@ -63,10 +63,8 @@ namespace Social_Frenzy.Controllers
             notification.Liker = obj.FriendId;
             notification.CurrentDate = DateTime.Now.Date;
             notification.Status = 0;
-            var s = entity.Users.Where(x => x.Id == sessionID).First();
-            string n = s.FirstName + " " + s.LastName;
-            string str = n + " commented on your post";
-            notification.Note = str;
+            var commenter = entity.Users.Where(x => x.Id == sessionID).First();
+            notification.Note = commenter.FirstName + " " + commenter.LastName + " commented on your post";
             entity.Notifications.Add(notification);
             entity.SaveChanges();
 

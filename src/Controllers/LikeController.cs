@@ -14,9 +14,7 @@ namespace Social_Frenzy.Controllers
         public ActionResult AddLike(int cid, int pid, int uid,string name,string view)
        {
            
-            int sessionID = (int)(Session["id"]);
-            int dynamicID = uid;
-            int dynamicPostID = pid;
+            int sessionID = (int)Session["id"];
             if(name=="Comment")
             {
                 var comment = entity.Comments.First(x => x.Id == cid);
@@ -120,13 +118,13 @@ namespace Social_Frenzy.Controllers
             }
 
            
-             return RedirectToAction("ShowPost", "Home", new { uid = dynamicID,pid=dynamicPostID});
+             return RedirectToAction("ShowPost", "Home", new { uid = uid,pid=pid});
 
         }
           
         public void  AddLikeNotification(int cid, int pid, int uid,string name,int fid)
         {
-            int sessionID = (int)(Session["id"]);
+            int sessionID = (int)Session["id"];
             Notification notify = new Notification();
             notify.FriendId = sessionID;
             notify.UserId = uid;
@@ -142,13 +140,11 @@ namespace Social_Frenzy.Controllers
             string name1 = user.FirstName + ' ' + user.LastName;
             if (name == "Comment")
             {
-                string note = name1 + " likes your comment.";
-                notify.Note = note;
+                notify.Note = name1 + " likes your comment.";
             }
             else
             {
-                string note = name1 + " likes your post.";
-                notify.Note = note;
+                notify.Note = name1 + " likes your post.";
             }
             notify.CurrentDate = DateTime.Now.Date;
             entity.Notifications.Add(notify);
@@ -157,7 +153,7 @@ namespace Social_Frenzy.Controllers
 
         public void DeleteLikeNotification(int cid, int pid, int uid,string name,int fid)
         {
-            Notification notify = new Notification();
+            Notification notify;
             if(name=="Comment")
             {
             notify = entity.Notifications.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == uid&&x.Liker==fid && x.FriendId == (int)Session["id"]);

@@ -18,10 +18,7 @@ namespace Social_Frenzy.Controllers
      {
          if ((string)Session["flag"] == "one")
          {
-             string postphoto = Session["photo"] as string;
-           
-
-             post.Photo = postphoto;
+             post.Photo = Session["photo"] as string;
             
 
          }
@@ -55,8 +52,7 @@ namespace Social_Frenzy.Controllers
         public List<Post> GetPhotos()
         {
             var sessionId = (int)Session["id"];
-            var Lst = entity.Posts.Where(x => x.Photo != null && x.UserId== sessionId).ToList();
-            return Lst;
+            return entity.Posts.Where(x => x.Photo != null && x.UserId== sessionId).ToList();
         
         }
        
