@@ -170,15 +170,7 @@ namespace Social_Frenzy.Controllers
             entity.Entry(user1).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
 
-            int ruid = (int)Session["id"];
-            if (ruid == uid)
-            {
-                return RedirectToAction("Home", "Home");
-            }
-            else
-            {
-                return RedirectToAction("Home", "Home");
-            }
+            return RedirectToAction("Home", "Home");
         }
 
         public ActionResult IgnoreFriend(int uid, int fid)
@@ -205,15 +197,7 @@ namespace Social_Frenzy.Controllers
             entity.Entry(user1).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             entity.SaveChanges();
 
-            int ruid = (int)Session["id"];
-            if (ruid == uid)
-            {
-                return RedirectToAction("Home", "Home");
-            }
-            else
-            {
-                return RedirectToAction("Home", "Home");
-            }
+            return RedirectToAction("Home", "Home");
         }
         public ActionResult Photos(int id)
         {
