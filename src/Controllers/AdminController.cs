@@ -18,7 +18,7 @@ namespace Social_Frenzy.Controllers
                 Session["UserCount"] = entity.Users.Where(x => x.Type != "Admin").Count();
                 Session["PostCount"] = entity.Posts.Count();
                 Session["PhotoCount"] = entity.Posts.Where(x => x.Photo != null).Count();
-                List<User> obj = entity.Users.Where(x => x.Type == "User").ToList<User>();
+                List<User> obj = entity.Users.Where(x => x.Type == "User").ToList();
                 return View(obj);
             }
             return RedirectToAction("Index","Home");

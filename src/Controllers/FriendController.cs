@@ -100,7 +100,7 @@ namespace Social_Frenzy.Controllers
                 if (f == null)
                 {
                     Friend friend = new Friend();
-                    friend.UserId = (int)Session["id"];
+                    friend.UserId = uID;
                     friend.FriendId = id;
                     friend.Status = 1;
                     friend.Time = DateTime.Now;

@@ -51,7 +51,7 @@ namespace Social_Frenzy.Controllers
                 List<Friend> friend = entity.Friends.Where(x => (x.UserId == sessionID || x.FriendId == sessionID) && x.Status == 2).ToList();
                 for (int i = 0; i < friend.Count; i++)
                 {
-                    if (friend[i].UserId == (int)Session["id"])
+                    if (friend[i].UserId == sessionID)
                     {
                         int friendId = friend[i].FriendId;
                         List<Post> p = entity.Posts.Where(x => (x.UserId == sessionID && x.FriendId == friendId && x.PostType != "Profile")).OrderByDescending(x => x.CurrentDate).ToList();
