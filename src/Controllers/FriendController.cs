@@ -12,7 +12,7 @@ namespace Social_Frenzy.Controllers
     public class FriendController : Controller
     {
         MyDatabaseEntities entity = new MyDatabaseEntities();
-        // GET: FriendProfile
+        // GET: Friend
 
         public ActionResult Friend_Profile(int id)
         {

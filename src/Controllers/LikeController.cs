@@ -52,8 +52,8 @@ namespace Social_Frenzy.Controllers
 
                     }
                    
-                    Like likePost = entity.Likes.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == sessionID);
-                    entity.Likes.Remove(likePost);
+                    Like likeComment = entity.Likes.First(x => x.CommentId == cid && x.PostId == pid && x.UserId == sessionID);
+                    entity.Likes.Remove(likeComment);
                     entity.SaveChanges();
 
                 }
